@@ -72,9 +72,9 @@ namespace WiseClocks
             real[2] = HuH/12  + real[1]/12;
             return real;
         }
-        public static int getUTCoff() {
-            // Only the whole-hour part of the server's offset is kept, so a +5:30 zone gives 5.
-            return TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).Hours;
+        public static float getUTCoff() {
+            // The server's offset in hours with its minutes, so a +5:30 zone gives 5.5.
+            return (float)TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalHours;
         }
     }
 

@@ -49,17 +49,25 @@ namespace WiseClocks.Tests
 
         [Fact]
         public void PlacedClockMovesOntoAWallAndStartsInTheServersTime() {
-            World.SetBlock(new Vector3i(3, 0, -1), new Block("StoneWall"));
-            WM_WallClockObject onWall = Place<WM_WallClockObject>(3.5f, 0.5f);
-            WM_OldstyleClockObject inOpen = Place<WM_OldstyleClockObject>(6.5f, 0.5f);
-            Assert.Equal(0.12f, onWall.Position.z, 5);
-            Assert.Equal(new Vector3(6.5f, 0, 0.5f), inOpen.Position);
-            WiseClockComponent settings = onWall.GetComponent<WiseClockComponent>();
-            Assert.Equal(TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalHours, settings.TimeZoneOffset);
-            Assert.True(settings.EcoTime);
-            Assert.Equal("Clocks", onWall.GetComponent<MinimapComponent>().Category.ToString());
-            Assert.Equal(WM_WallClockItem.HousingVal.Val, onWall.GetComponent<HousingComponent>().HomeValue.Val);
-            Assert.Equal(WM_OldstyleClockItem.HousingVal.Val, inOpen.GetComponent<HousingComponent>().HomeValue.Val);
+            string tz = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+            TimeZoneInfo.ClearCachedData();
+            try {
+                World.SetBlock(new Vector3i(3, 0, -1), new Block("StoneWall"));
+                WM_WallClockObject onWall = Place<WM_WallClockObject>(3.5f, 0.5f);
+                WM_OldstyleClockObject inOpen = Place<WM_OldstyleClockObject>(6.5f, 0.5f);
+                Assert.Equal(0.12f, onWall.Position.z, 5);
+                Assert.Equal(new Vector3(6.5f, 0, 0.5f), inOpen.Position);
+                WiseClockComponent settings = onWall.GetComponent<WiseClockComponent>();
+                Assert.Equal(5.5f, settings.TimeZoneOffset);
+                Assert.True(settings.EcoTime);
+                Assert.Equal("Clocks", onWall.GetComponent<MinimapComponent>().Category.ToString());
+                Assert.Equal(WM_WallClockItem.HousingVal.Val, onWall.GetComponent<HousingComponent>().HomeValue.Val);
+                Assert.Equal(WM_OldstyleClockItem.HousingVal.Val, inOpen.GetComponent<HousingComponent>().HomeValue.Val);
+            } finally {
+                Environment.SetEnvironmentVariable("TZ", tz);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         [Fact]
