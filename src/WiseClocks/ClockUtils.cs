@@ -66,7 +66,7 @@ namespace WiseClocks
             float HuH = dt.Hour;
             real[0] = HuH;
             real[1] = (dt.Minute/60f);
-            if (dt.Hour > 12) { HuH -= 12; } 
+            if (dt.Hour >= 12) { HuH -= 12; } 
             // Adds the minutes so the hour hand moves between marks, e.g. 15:30 gives 3/12 +
             // 0.5/12 ≈ 0.29.
             real[2] = HuH/12  + real[1]/12;

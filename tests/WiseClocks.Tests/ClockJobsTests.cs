@@ -82,8 +82,7 @@ namespace WiseClocks.Tests
             clock.Tick();
             DateTime now = DateTime.UtcNow.AddHours(5.5);
             Assert.Equal(now.Minute / 60f, clock.AnimatedStates["m"], 5);
-            // Compared as an angle on the dial: from 12:00 to 12:59 the hour hand stands one turn on.
-            Assert.Equal((now.Hour % 12 + now.Minute / 60f) / 12, clock.AnimatedStates["h"] % 1, 5);
+            Assert.Equal((now.Hour % 12 + now.Minute / 60f) / 12, clock.AnimatedStates["h"], 5);
             settings.DisplayGameTime(player);
             clock.Tick();
             Assert.Equal(ClockUtils.worldTime[2], clock.AnimatedStates["h"]);
