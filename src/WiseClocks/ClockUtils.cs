@@ -47,13 +47,13 @@ namespace WiseClocks
             // The game time is re-read at most once per 5000 ms; calls in between return the same
             // shared array, so every clock in game-time mode shows identical values.
             if (ClockUtils.stopwatch.ElapsedMilliseconds > interval) {  
-                float huh = Eco.Simulation.Time.WorldTime.TimeOfDay; 
-                worldTime[0] = huh; 
-                worldTime[1] = huh % 1;
+                float hour = Eco.Simulation.Time.WorldTime.TimeOfDay; 
+                worldTime[0] = hour; 
+                worldTime[1] = hour % 1;
                 // Folds a 24-hour value onto the 12-hour dial, e.g. 15.5 gives 3.5 and a hand at
                 // 3.5/12 ≈ 0.29.
-                if (huh > 12) { huh -= 12; } 
-                worldTime[2] = huh/12;
+                if (hour > 12) { hour -= 12; } 
+                worldTime[2] = hour/12;
                 stopwatch.Restart();
             }
             return worldTime;
@@ -63,13 +63,13 @@ namespace WiseClocks
             // Fractional offsets such as 5.5 shift the hours and minutes, since AddHours takes a
             // double.
             dt = DateTime.UtcNow.AddHours(timezoneOffset);
-            float HuH = dt.Hour;
-            real[0] = HuH;
+            float hour = dt.Hour;
+            real[0] = hour;
             real[1] = (dt.Minute/60f);
-            if (dt.Hour >= 12) { HuH -= 12; } 
+            if (dt.Hour >= 12) { hour -= 12; } 
             // Adds the minutes so the hour hand moves between marks, e.g. 15:30 gives 3/12 +
             // 0.5/12 ≈ 0.29.
-            real[2] = HuH/12  + real[1]/12;
+            real[2] = hour/12  + real[1]/12;
             return real;
         }
         public static float getUTCoff() {
