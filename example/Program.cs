@@ -1,4 +1,4 @@
-// The start: does the game server's part for the mod, step by step, and prints what each step gives.
+// Does the game server's part for the mod, step by step, and prints what each step gives.
 // dotnet run --project example -- <game time of day in hours> <time-zone offset in hours>
 using System;
 using System.Globalization;

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace WiseClocks.Tests
 {
-    public class ClockJobsTests
+    public class WiseClocksTests
     {
         private static T Place<T>(float x, float z) where T : WiseClockObject, new() {
             return WorldObject.Place<T>(new User(), new Vector3(x, 0, z), Quaternion.Identity);
